@@ -1,0 +1,37 @@
+// Shared test helpers: play a scene through the engine's input calls and read what it printed.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected Play() => Console.SetOut(output);
+
+    public void Dispose() => Console.SetOut(console);
+
+    protected string Printed => output.ToString();
+
+    protected static void Wait(float seconds) => Engine.Run(seconds);
+
+    protected static void Click(string name)
+    {
+        var target = GameObject.Find(name);
+        Assert.NotNull(target);
+        Engine.MouseDown(target);
+        Engine.Step();
+        Engine.MouseUp();
+        Engine.Step();
+    }
+
+    protected static void Key(KeyCode key)
+    {
+        Engine.KeyDown(key);
+        Engine.Step();
+    }
+}
