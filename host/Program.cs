@@ -11,6 +11,7 @@ public static class Program
     public static readonly Dictionary<string, Func<MainGameScript>> Scenes = new Dictionary<string, Func<MainGameScript>>(StringComparer.OrdinalIgnoreCase)
     {
         ["BrickDivider"] = BrickDividerScene.Build,
+        ["FruitCounterGame"] = FruitCounterGameScene.Build,
     };
 
     const string Commands = "commands: wait S, click [NAME], down NAME, up, hover NAME, key KEY, mouse X Y, show [NAME]";
