@@ -12,6 +12,7 @@ public static class Program
     {
         ["BrickDivider"] = BrickDividerScene.Build,
         ["FruitCounterGame"] = FruitCounterGameScene.Build,
+        ["GridMathCalculations"] = GridMathCalculationsScene.Build,
     };
 
     const string Commands = "commands: wait S, click [NAME], down NAME, up, hover NAME, key KEY, mouse X Y, show [NAME]";
