@@ -13,6 +13,7 @@ public static class Program
         ["BrickDivider"] = BrickDividerScene.Build,
         ["FruitCounterGame"] = FruitCounterGameScene.Build,
         ["GridMathCalculations"] = GridMathCalculationsScene.Build,
+        ["HouseBuilderWheelOfFortune"] = HouseBuilderWheelOfFortuneScene.Build,
     };
 
     const string Commands = "commands: wait S, click [NAME], down NAME, up, hover NAME, key KEY, mouse X Y, show [NAME]";

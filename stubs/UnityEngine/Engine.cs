@@ -335,7 +335,7 @@ namespace UnityEngine
             Vector3 s = t.localScale;
             if (s != Vector3.one) text.Append(" scale ").Append(((Vector2)s).ToString());
             float z = t.eulerAngles.z;
-            if (Math.Abs(z) > 0.005f) text.Append($" z {z:0.#}");
+            if (Math.Abs(z) > 0.005f) text.Append(" z ").Append(Vector2.Show(z));
             foreach (var c in go.components)
             {
                 if (c.GetType().Name == "ObjectSequence") text.Append(" child ").Append(c.GetType().GetProperty("CurrentChildIndex").GetValue(c));

@@ -17,7 +17,8 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
+        public override string ToString() => $"({Show(x)}, {Show(y)})";
+        internal static string Show(float f) => (Math.Round(f, 2) + 0.0).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public struct Vector3
@@ -44,7 +45,7 @@ namespace UnityEngine
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp(t, 0, 1));
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
+        public override string ToString() => $"({Vector2.Show(x)}, {Vector2.Show(y)}, {Vector2.Show(z)})";
     }
 
     /// <summary>A real unit quaternion; Euler angles in Unity's order (z, then x, then y).</summary>
@@ -123,6 +124,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
+        public static void InitState(int seed) => rng = new System.Random(seed);
         /// <summary>An int from min up to max, max excluded.</summary>
         public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
         /// <summary>A float from min to max, both included.</summary>
