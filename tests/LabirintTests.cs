@@ -1,0 +1,47 @@
+using System.Linq;
+using EduUtils.Visual;
+using UnityEngine;
+using Xunit;
+
+public class LabirintTests : Play
+{
+    static LabirintManager Start()
+    {
+        var game = (LabirintManager)LabirintScene.Build();
+        Wait(0.5f);
+        return game;
+    }
+
+    static MapSequence CurrentMaze() => GameObject.Find("mazes").GetComponent<ObjectSequence>().CurrentChild.GetComponent<MapSequence>();
+
+    [Fact]
+    public void RightDoorInEveryMazeWins()
+    {
+        var game = Start();
+        for (int maze = 0; maze < 3; maze++)
+        {
+            Click("door" + (CurrentMaze().goodDoorIndex + 1));
+            Wait(2.1f);
+        }
+        Assert.Equal(1, game.gameResult);
+        Assert.Contains("END GAME GOOD!!!", Printed);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void WrongDoorCostsOneLifeOnlyOnceUntilLost()
+    {
+        var game = Start();
+        var wrong = Enumerable.Range(1, 3).Where(d => d != CurrentMaze().goodDoorIndex + 1).Select(d => "door" + d).ToArray();
+        Click(wrong[0]);
+        Click(wrong[0]);
+        Assert.Equal(2, game.lifeHUD._currentLifes);
+        Click(wrong[1]);
+        Click("door" + (CurrentMaze().goodDoorIndex + 1));
+        Wait(2.1f);
+        Assert.Equal(1, GameObject.Find("mazes").GetComponent<Labirint>().levelIndex);
+        Click("door" + ((CurrentMaze().goodDoorIndex + 1) % 3 + 1));
+        Assert.Equal(0, game.gameResult);
+    }
+}
+
