@@ -15,6 +15,7 @@ public static class Program
         ["GridMathCalculations"] = GridMathCalculationsScene.Build,
         ["HouseBuilderWheelOfFortune"] = HouseBuilderWheelOfFortuneScene.Build,
         ["Labirint"] = LabirintScene.Build,
+        ["OrderSentences"] = OrderSentencesScene.Build,
     };
 
     const string Commands = "commands: wait S, click [NAME], down NAME, up, hover NAME, key KEY, mouse X Y, show [NAME]";
