@@ -16,6 +16,7 @@ public static class Program
         ["HouseBuilderWheelOfFortune"] = HouseBuilderWheelOfFortuneScene.Build,
         ["Labirint"] = LabirintScene.Build,
         ["OrderSentences"] = OrderSentencesScene.Build,
+        ["ShootRobotsInLabyrinth"] = ShootRobotsInLabyrinthScene.Build,
     };
 
     const string Commands = "commands: wait S, click [NAME], down NAME, up, hover NAME, key KEY, mouse X Y, show [NAME]";

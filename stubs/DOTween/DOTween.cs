@@ -35,7 +35,7 @@ namespace DG.Tweening
                 started = true;
                 begin();
             }
-            float t = duration <= 0 ? 1 : Math.Min(1, (elapsed - delay) / duration);
+            float t = elapsed - delay >= duration - 1e-4f ? 1 : (elapsed - delay) / duration;
             apply(t >= 1 ? 1 : Evaluate(ease, t));
             return t >= 1;
         }

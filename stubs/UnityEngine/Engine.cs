@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static int frame;
         internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static bool mouseDownThisFrame;
-        internal static Vector3 mousePosition;
+        internal static Vector3 mousePosition = new Vector3(Camera.pixelWidth / 2, Camera.pixelHeight / 2, 0);
         static List<Object> destroyQueue = new List<Object>();
         static List<Action> inputQueue = new List<Action>();
         static GameObject pressed, hovered;
@@ -40,7 +40,7 @@ namespace UnityEngine
             touching.Clear();
             mouseDownThisFrame = false;
             pressed = hovered = null;
-            mousePosition = Vector3.zero;
+            mousePosition = new Vector3(Camera.pixelWidth / 2, Camera.pixelHeight / 2, 0);
             Cursor.current = null;
             now = 0;
             frame = 0;
