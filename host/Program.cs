@@ -11,6 +11,7 @@ public static class Program
     public static readonly Dictionary<string, Func<MainGameScript>> Scenes = new Dictionary<string, Func<MainGameScript>>(StringComparer.OrdinalIgnoreCase)
     {
         ["BrickDivider"] = BrickDividerScene.Build,
+        ["CameleonFruitCollect"] = CameleonFruitCollectScene.Build,
         ["FruitCounterGame"] = FruitCounterGameScene.Build,
         ["GridMathCalculations"] = GridMathCalculationsScene.Build,
         ["HouseBuilderWheelOfFortune"] = HouseBuilderWheelOfFortuneScene.Build,

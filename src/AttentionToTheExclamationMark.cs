@@ -32,7 +32,7 @@ public class AttentionToTheExclamationMark : MonoBehaviour
         bufnitaInitialPosition = Bufnita.transform.position;
         endValue = new Vector3(Bufnita.transform.position.x + 8f, Bufnita.transform.position.y);
         // The same mark is never shown twice in a row.
-        MarkRnd = new Randomizer(0, Marks.Length);
+        MarkRnd = new Randomizer(0, Marks.Length - 1);
         putQ();
         InvokeRepeating("SetAnMarkActive", time, timeRate);
     }

@@ -339,7 +339,7 @@ namespace UnityEngine
             foreach (var c in go.components)
             {
                 if (c.GetType().Name == "ObjectSequence") text.Append(" child ").Append(c.GetType().GetProperty("CurrentChildIndex").GetValue(c));
-                if (c is Animator a && a.state is object) text.Append(" anim ").Append(a.state);
+                if (c is Animator a) text.Append(" anim ").Append(a.enabled ? a.state ?? "on" : "off");
                 if (c is SpriteRenderer r)
                 {
                     if (r.sprite is object) text.Append(" sprite ").Append(r.sprite.name);
