@@ -12,6 +12,7 @@ public static class Program
     {
         ["BrickDivider"] = BrickDividerScene.Build,
         ["CameleonFruitCollect"] = CameleonFruitCollectScene.Build,
+        ["CameleonLakeCleaner"] = CameleonLakeCleanerScene.Build,
         ["FruitCounterGame"] = FruitCounterGameScene.Build,
         ["GridMathCalculations"] = GridMathCalculationsScene.Build,
         ["HouseBuilderWheelOfFortune"] = HouseBuilderWheelOfFortuneScene.Build,
