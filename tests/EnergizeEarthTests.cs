@@ -1,0 +1,59 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class EnergizeEarthTests : Play
+{
+    static EnergizeEarth Start()
+    {
+        var game = (EnergizeEarth)EnergizeEarthScene.Build();
+        Wait(0.5f);
+        return game;
+    }
+
+    static void StepUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 60 * 60 && !done(); frame++) Engine.Step();
+    }
+
+    [Fact]
+    public void LaserOnTheDishWhileItFacesUpWins()
+    {
+        var game = Start();
+        var dish = GameObject.Find("dish").transform;
+        while (!game.gameIsDead && Time.time < 300)
+        {
+            StepUntil(() => dish.position.x > 0 && dish.position.x < 0.3f && dish.position.y > -2 && Math.Abs(game.cloudTransform.position.x) > 3);
+            Click("satellite");
+            Assert.True(game.laserLineRenderer.enabled);
+            StepUntil(() => dish.position.x < -0.25f || game.gameIsDead);
+            if (game.gameIsDead) break;
+            Click("satellite");
+            Assert.False(game.laserLineRenderer.enabled);
+        }
+        Assert.Equal(3, game.lifeHUD._currentLifes);
+        Assert.Equal(1, game.gameResult);
+        Assert.Contains("END GAME GOOD", Printed);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void LaserOnTheCloudOrTheBareEarthLoses()
+    {
+        var game = Start();
+        var dish = GameObject.Find("dish").transform;
+        StepUntil(() => Math.Abs(game.cloudTransform.position.x) < 0.5f);
+        Click("satellite");
+        Assert.Contains("Cloud Hit", Printed);
+        Assert.True(game.cloudEffect.activeSelf);
+        Assert.False(game.laserLineRenderer.enabled);
+        for (int life = 1; life >= 0; life--)
+        {
+            StepUntil(() => dish.position.y < -4);
+            Click("satellite");
+            Assert.Equal(life, game.lifeHUD._currentLifes);
+            Assert.False(game.laserLineRenderer.enabled);
+        }
+        Assert.Equal(0, game.gameResult);
+    }
+}
