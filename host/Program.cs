@@ -13,6 +13,7 @@ public static class Program
         ["BrickDivider"] = BrickDividerScene.Build,
         ["CameleonFruitCollect"] = CameleonFruitCollectScene.Build,
         ["CameleonLakeCleaner"] = CameleonLakeCleanerScene.Build,
+        ["DiamondsMining"] = DiamondsMiningScene.Build,
         ["EnergizeEarth"] = EnergizeEarthScene.Build,
         ["FruitCounterGame"] = FruitCounterGameScene.Build,
         ["GridMathCalculations"] = GridMathCalculationsScene.Build,
