@@ -18,6 +18,7 @@ public static class Program
         ["FruitCounterGame"] = FruitCounterGameScene.Build,
         ["GridMathCalculations"] = GridMathCalculationsScene.Build,
         ["HouseBuilderWheelOfFortune"] = HouseBuilderWheelOfFortuneScene.Build,
+        ["JumpOnPlanets"] = JumpOnPlanetsScene.Build,
         ["Labirint"] = LabirintScene.Build,
         ["OrderSentences"] = OrderSentencesScene.Build,
         ["ShootRobotsInLabyrinth"] = ShootRobotsInLabyrinthScene.Build,

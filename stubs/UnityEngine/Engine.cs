@@ -172,8 +172,9 @@ namespace UnityEngine
             r.resumeAt = r.body.Current is WaitForSeconds wait ? now + wait.seconds : 0;
         }
 
+        /// <summary>The enabled colliders of active objects; one given to Destroy is gone for physics at once.</summary>
         internal static IEnumerable<Collider2D> Colliders() =>
-            scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            scene.Where(g => g.activeInHierarchy && !Doomed(g.transform)).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         static void Physics()
         {
@@ -198,6 +199,8 @@ namespace UnityEngine
                 }
             touching = nowTouching;
         }
+
+        static bool Doomed(Transform t) => t is object && (destroyQueue.Contains(t.gameObject) || Doomed(t.parent));
 
         internal static void Destroy(Object obj)
         {
