@@ -23,9 +23,7 @@ public class BrickDividerTests : Play
             Click(Quotient(game).ToString());
             Wait(1);
         }
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("end game good!", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "end game good!");
     }
 
     [Fact]

@@ -30,9 +30,7 @@ public class CameleonFruitCollectTests : Play
         }
         Assert.Equal(1, game.barr.transform.localScale.x, 3);
         Wait(1.1f);
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("END GAME GOOD!!!", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD!!!");
     }
 
     [Fact]

@@ -29,9 +29,7 @@ public class CameleonLakeCleanerTests : Play
             Wait(2.5f);
             Assert.False(slot.gameObject.activeSelf);
         }
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("END GAME GOOD", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD");
     }
 
     [Fact]

@@ -36,9 +36,7 @@ public class DiamondsMiningTests : Play
         Assert.Null(GameObject.Find("next"));
         Assert.False(game.gameIsDead);
         Wait(3.1f);
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("END GAME GOOD", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD");
     }
 
     [Fact]

@@ -32,9 +32,7 @@ public class EnergizeEarthTests : Play
             Assert.False(game.laserLineRenderer.enabled);
         }
         Assert.Equal(3, game.lifeHUD._currentLifes);
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("END GAME GOOD", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD");
     }
 
     [Fact]

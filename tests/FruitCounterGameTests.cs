@@ -40,9 +40,7 @@ public class FruitCounterGameTests : Play
             Click("check");
             Wait(1.5f);
         }
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("end game good!", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "end game good!");
     }
 
     [Fact]

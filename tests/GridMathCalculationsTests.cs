@@ -32,9 +32,7 @@ public class GridMathCalculationsTests : Play
             Assert.False(card.activeSelf);
         }
         Wait(1.5f);
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("END GAME GOOD", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD");
     }
 
     [Fact]

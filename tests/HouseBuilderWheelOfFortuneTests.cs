@@ -79,9 +79,7 @@ public class HouseBuilderWheelOfFortuneTests : Play
             Click("mainStack");
             Wait(5.7f);
         }
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("end game good!", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "end game good!");
     }
 
     [Fact]

@@ -39,9 +39,7 @@ public class JumpOnPlanetsTests : Play
                 Assert.True(camera.position.x <= 8);
             }
         Assert.Equal(3, game.lifeHUD._currentLifes);
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("End game good!", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "End game good!");
     }
 
     [Fact]

@@ -23,9 +23,7 @@ public class LabirintTests : Play
             Click("door" + (CurrentMaze().goodDoorIndex + 1));
             Wait(2.1f);
         }
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("END GAME GOOD!!!", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD!!!");
     }
 
     [Fact]

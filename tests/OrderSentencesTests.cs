@@ -33,9 +33,7 @@ public class OrderSentencesTests : Play
             Assert.Empty(WrongWords(Current()));
             Wait(1.2f);
         }
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains("END GAME GOOD", Printed);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD");
     }
 
     [Fact]

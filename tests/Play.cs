@@ -17,6 +17,14 @@ public abstract class Play : IDisposable
 
     protected string Printed => output.ToString();
 
+    /// <summary>The game ended won, printed its line, and no script threw.</summary>
+    protected void Won(EduUtils.Interface.MainGameScript game, string line)
+    {
+        Assert.Equal(1, game.gameResult);
+        Assert.Contains(line, Printed);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
     protected static void Wait(float seconds) => Engine.Run(seconds);
 
     protected static void Click(string name)
