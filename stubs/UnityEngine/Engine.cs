@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+#pragma warning disable SYSLIB0050 // IsNotSerialized reads the [NonSerialized] marks on engine state
 
 namespace UnityEngine
 {
