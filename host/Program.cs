@@ -58,8 +58,9 @@ public static class Program
                 else Console.WriteLine("wait takes seconds, e.g. wait 1.5");
                 break;
             case "click":
-                if (arg != null && Named(arg) is null) break;
-                Engine.MouseDown(arg is null ? null : Named(arg));
+                var clicked = arg is null ? null : Named(arg);
+                if (arg != null && clicked is null) break;
+                Engine.MouseDown(clicked);
                 Engine.Step();
                 Engine.MouseUp();
                 Engine.Step();

@@ -16,11 +16,11 @@ public class HouseBuilderWheelOfFortuneTests : Play
     }
 
     /// <summary>The stack the arrow shows: the one whose rotation is nearest the arrow's angle.</summary>
-    static int ArrowTarget(HouseBuilderWheelOfFortune game)
-    {
-        float z = game.arrow.transform.eulerAngles.z;
-        return Enumerable.Range(0, 6).OrderBy(i => Math.Abs(Mathf.Clamp((z - game.arrow.rotations[i] + 540) % 360 - 180, -180, 180))).First();
-    }
+    static int ArrowTarget(HouseBuilderWheelOfFortune game) => Enumerable.Range(0, 6).OrderBy(i => ArrowOff(game, i)).First();
+
+    /// <summary>How many degrees the arrow stands off rotations[i].</summary>
+    static float ArrowOff(HouseBuilderWheelOfFortune game, int i) =>
+        Math.Abs(Mathf.Clamp((game.arrow.transform.eulerAngles.z - game.arrow.rotations[i] + 540) % 360 - 180, -180, 180));
 
     /// <summary>The rank of the new element, waiting at the wheel's centre.</summary>
     static int NewRank() => int.Parse(Engine.Show().Split('\n').Single(l => l.StartsWith("houseElement(Clone) (0, 0)")).Split("child ")[1]);
@@ -137,7 +137,7 @@ public class HouseBuilderWheelOfFortuneTests : Play
             game.arrow.RotateTo(i, 1f);
             Wait(1.1f);
             Assert.Equal(i, ArrowTarget(game));
-            Assert.True(Math.Abs(Mathf.Clamp((game.arrow.transform.eulerAngles.z - game.arrow.rotations[i] + 540) % 360 - 180, -180, 180)) < 0.01f);
+            Assert.True(ArrowOff(game, i) < 0.01f);
         }
     }
 }

@@ -174,7 +174,7 @@ namespace UnityEngine
         }
 
         /// <summary>The enabled colliders of active objects; one given to Destroy is gone for physics at once.</summary>
-        internal static IEnumerable<Collider2D> Colliders() =>
+        internal static List<Collider2D> Colliders() =>
             scene.Where(g => g.activeInHierarchy && !Doomed(g.transform)).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         static void Physics()
@@ -186,7 +186,7 @@ namespace UnityEngine
                 body.transform.position = body.transform.position + (Vector3)(body.velocity * FrameTime);
                 body.transform.rotation = Quaternion.Euler(0, 0, body.angularVelocity * FrameTime) * body.transform.rotation;
             }
-            var colliders = Colliders().ToList();
+            var colliders = Colliders();
             var nowTouching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
