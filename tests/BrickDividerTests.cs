@@ -37,8 +37,7 @@ public class BrickDividerTests : Play
         Click(wrong[1]);
         Assert.False(game.gameIsDead);
         Click(wrong[2]);
-        Assert.Equal(0, game.gameResult);
-        Assert.Contains("END GAME BAD!!!", Printed);
+        Lost(game, "END GAME BAD!!!");
     }
 
     [Fact]

@@ -43,8 +43,7 @@ public class CameleonFruitCollectTests : Play
         Assert.Equal(2, game.lifeHUD._currentLifes);
         Catch();
         Catch();
-        Assert.Equal(0, game.gameResult);
-        Assert.Contains("END GAME BAD!!!", Printed);
+        Lost(game, "END GAME BAD!!!");
     }
 
     [Fact]

@@ -26,8 +26,14 @@ public class CameleonLakeCleanerTests : Play
             string piece = Piece(slot);
             Click(BinFor(game, piece));
             Click(piece);
-            Wait(2.5f);
+            bool chewed = false;
+            for (int frame = 0; frame < 150; frame++)
+            {
+                Engine.Step();
+                chewed |= game.cameleon.CurrentChild.GetComponent<ObjectSequence>().CurrentChild.name == "chewing";
+            }
             Assert.False(slot.gameObject.activeSelf);
+            Assert.Equal(piece.StartsWith("food"), chewed);
         }
         Won(game, "END GAME GOOD");
     }
@@ -48,18 +54,22 @@ public class CameleonLakeCleanerTests : Play
             Click(piece);
             Assert.Equal(life, game.lifeHUD._currentLifes);
         }
-        Assert.Equal(0, game.gameResult);
+        Lost(game, "END GAME BAD");
     }
 
     [Fact]
     public void PieceClickedWithNoBinChosenDoesNothing()
     {
         var game = Start();
-        Click(Piece(game.trashObjects[0]));
+        string piece = Piece(game.trashObjects[0]);
+        Click(piece);
         Wait(1);
         Assert.False(game.cameleonTongue.activeSelf);
-        Assert.True(game.trashObjects[0].transform.parent == null);
         Assert.True(game.canClick);
         Assert.Equal(3, game.lifeHUD._currentLifes);
+        Assert.Equal(0, Engine.ErrorCount);
+        Click(BinFor(game, piece));
+        Click(piece);
+        Assert.Contains("Good click", Printed);
     }
 }

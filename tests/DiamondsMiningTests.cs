@@ -20,6 +20,7 @@ public class DiamondsMiningTests : Play
     [Fact]
     public void DiggingToAskRoundsCountsGemsAndWins()
     {
+        UnityEngine.Random.InitState(1);
         var game = Start();
         int collected = 0;
         for (int round = 1; round <= game.toAsk; round++)
@@ -33,6 +34,7 @@ public class DiamondsMiningTests : Play
             Assert.Equal(collected, game.scoreBoardController.numbers.Sum(Shown));
             if (round < game.toAsk) Click("next");
         }
+        Assert.True(collected > 0);
         Assert.Null(GameObject.Find("next"));
         Assert.False(game.gameIsDead);
         Wait(3.1f);

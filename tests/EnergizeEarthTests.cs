@@ -52,6 +52,6 @@ public class EnergizeEarthTests : Play
             Assert.Equal(life, game.lifeHUD._currentLifes);
             Assert.False(game.laserLineRenderer.enabled);
         }
-        Assert.Equal(0, game.gameResult);
+        Lost(game, "END GAME BAD!!!");
     }
 }

@@ -59,7 +59,7 @@ public class FruitCounterGameTests : Play
         wrong[2]++;
         Set(game, wrong);
         Click("check");
-        Assert.Equal(0, game.gameResult);
+        Lost(game, "END GAME BAD!!!");
     }
 
     [Fact]

@@ -48,7 +48,7 @@ public class GridMathCalculationsTests : Play
         Assert.False(GameObject.Find(transposed).GetComponent<BoxCollider2D>().enabled);
         foreach (var wrong in new[] { "r9c9", "r8c9", "r9c8" }.Where(c => c != $"r{left}c{right}" && c != transposed).Take(2))
             Click(wrong);
-        Assert.Equal(0, game.gameResult);
+        Lost(game, "END GAME BAD");
     }
 
     [Fact]

@@ -101,7 +101,7 @@ public class HouseBuilderWheelOfFortuneTests : Play
         Assert.Equal(2, game.lifeHUD._currentLifes);
         Move(game, low, high);
         Move(game, low, high);
-        Assert.Equal(0, game.gameResult);
+        Lost(game, "END GAME BAD!!!");
     }
 
     [Fact]

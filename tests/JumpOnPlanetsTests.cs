@@ -53,8 +53,7 @@ public class JumpOnPlanetsTests : Play
             Assert.Equal(life, game.lifeHUD._currentLifes);
             if (life > 0) Assert.Equal("planet1", GameObject.Find("rocket").transform.parent.name);
         }
-        Assert.Equal(0, game.gameResult);
-        Assert.Contains("END GAME BAD", Printed);
+        Lost(game, "END GAME BAD");
     }
 
     [Fact]

@@ -39,7 +39,7 @@ public class LabirintTests : Play
         Wait(2.1f);
         Assert.Equal(1, GameObject.Find("mazes").GetComponent<Labirint>().levelIndex);
         Click("door" + ((CurrentMaze().goodDoorIndex + 1) % 3 + 1));
-        Assert.Equal(0, game.gameResult);
+        Lost(game, "END GAME BAD");
     }
 }
 

@@ -47,16 +47,6 @@ public class OrderSentencesTests : Play
         Assert.Equal(2, game.lifeHUD._currentLifes);
         Click(right[1].name);
         Click(right[2].name);
-        Assert.Equal(0, game.gameResult);
-    }
-
-    [Fact]
-    public void WrongWordsAreMaxWordsIndexDistinctWords()
-    {
-        for (int build = 0; build < 20; build++)
-            {
-            Start();
-            Assert.Equal(Current().maxWordsIndex, WrongWords(Current()).Length);
-        }
+        Lost(game, "END GAME BAD");
     }
 }

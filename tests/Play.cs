@@ -25,6 +25,14 @@ public abstract class Play : IDisposable
         Assert.Equal(0, Engine.ErrorCount);
     }
 
+    /// <summary>The game ended lost, printed its line, and no script threw.</summary>
+    protected void Lost(EduUtils.Interface.MainGameScript game, string line)
+    {
+        Assert.Equal(0, game.gameResult);
+        Assert.Contains(line, Printed);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
     protected static void Wait(float seconds) => Engine.Run(seconds);
 
     protected static void Click(string name)

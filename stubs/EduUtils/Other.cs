@@ -24,7 +24,6 @@ namespace EduUtils.Sound
     public class SoundClip
     {
         public AudioClip clip;
-        public string group;
     }
 
     /// <summary>Plays clips on AudioSources of one hidden object; nothing is heard.</summary>
@@ -47,7 +46,7 @@ namespace EduUtils.Sound
 
         public static SoundManager getInstance() => instance != null && instance.holder != null ? instance : instance = new SoundManager();
 
-        public SoundClip addSound(AudioClip clip, string group) => new SoundClip { clip = clip, group = group };
+        public SoundClip addSound(AudioClip clip, string group) => new SoundClip { clip = clip };
 
         /// <summary>Plays the clip once; the AudioSource it returns can be set to loop.</summary>
         public AudioSource Play(SoundClip clip)

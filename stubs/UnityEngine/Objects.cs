@@ -101,7 +101,6 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         internal override bool IsDead => destroyed || go is null || go.destroyed;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         /// <summary>Called by the engine when an engine part (not a script) first wakes.</summary>
         internal virtual void EngineAwake() { }
     }
