@@ -18,17 +18,14 @@ public abstract class Play : IDisposable
     protected string Printed => output.ToString();
 
     /// <summary>The game ended won, printed its line, and no script threw.</summary>
-    protected void Won(EduUtils.Interface.MainGameScript game, string line)
-    {
-        Assert.Equal(1, game.gameResult);
-        Assert.Contains(line, Printed);
-        Assert.Equal(0, Engine.ErrorCount);
-    }
+    protected void Won(EduUtils.Interface.MainGameScript game, string line) => Ended(game, 1, line);
 
     /// <summary>The game ended lost, printed its line, and no script threw.</summary>
-    protected void Lost(EduUtils.Interface.MainGameScript game, string line)
+    protected void Lost(EduUtils.Interface.MainGameScript game, string line) => Ended(game, 0, line);
+
+    void Ended(EduUtils.Interface.MainGameScript game, int result, string line)
     {
-        Assert.Equal(0, game.gameResult);
+        Assert.Equal(result, game.gameResult);
         Assert.Contains(line, Printed);
         Assert.Equal(0, Engine.ErrorCount);
     }

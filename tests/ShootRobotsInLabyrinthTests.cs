@@ -36,9 +36,8 @@ public class ShootRobotsInLabyrinthTests : Play
         Assert.All(game.robots, robot => Assert.True(robot == null));
         Assert.False(game.gameIsDead);
         Wait(1.2f);
-        Assert.Equal(1, game.gameResult);
         Assert.Null(Cursor.current);
-        Assert.Equal(0, Engine.ErrorCount);
+        Won(game, "END GAME GOOD");
     }
 
     [Fact]
