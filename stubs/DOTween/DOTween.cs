@@ -114,11 +114,8 @@ namespace DG.Tweening
         /// <summary>Removes the tweens of this target without running their OnComplete.</summary>
         public static void DOKill(this Component target) => TweenRunner.Kill(target);
 
-        public static Tweener DOMove(this Transform t, Vector3 end, float duration)
-        {
-            Vector3 from = default;
-            return TweenRunner.Add(t, duration, () => from = t.position, e => t.position = Vector3.LerpUnclamped(from, end, e));
-        }
+        public static Tweener DOMove(this Transform t, Vector3 end, float duration) =>
+            Vector(t, end, duration, () => t.position, p => t.position = p);
 
         public static Tweener DOMoveX(this Transform t, float end, float duration) =>
             Value(t, end, duration, () => t.position.x, x => t.position = new Vector3(x, t.position.y, t.position.z));
@@ -133,17 +130,18 @@ namespace DG.Tweening
             return TweenRunner.Add(target, duration, () => from = get(), e => set(from + (end - from) * e));
         }
 
-        public static Tweener DOLocalMove(this Transform t, Vector3 end, float duration)
+        /// <summary>A tween of a vector, read by get when it starts and written by set.</summary>
+        static Tweener Vector(Component target, Vector3 end, float duration, Func<Vector3> get, Action<Vector3> set)
         {
             Vector3 from = default;
-            return TweenRunner.Add(t, duration, () => from = t.localPosition, e => t.localPosition = Vector3.LerpUnclamped(from, end, e));
+            return TweenRunner.Add(target, duration, () => from = get(), e => set(Vector3.LerpUnclamped(from, end, e)));
         }
 
-        public static Tweener DOScale(this Transform t, float end, float duration)
-        {
-            Vector3 from = default;
-            return TweenRunner.Add(t, duration, () => from = t.localScale, e => t.localScale = Vector3.LerpUnclamped(from, Vector3.one * end, e));
-        }
+        public static Tweener DOLocalMove(this Transform t, Vector3 end, float duration) =>
+            Vector(t, end, duration, () => t.localPosition, p => t.localPosition = p);
+
+        public static Tweener DOScale(this Transform t, float end, float duration) =>
+            Vector(t, Vector3.one * end, duration, () => t.localScale, s => t.localScale = s);
 
         public static Tweener DOScaleX(this Transform t, float end, float duration) =>
             Value(t, end, duration, () => t.localScale.x, x => t.localScale = new Vector3(x, t.localScale.y, t.localScale.z));

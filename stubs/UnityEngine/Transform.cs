@@ -31,8 +31,7 @@ namespace UnityEngine
                 value?.kids.Add(this);
                 position = worldPosition;
                 rotation = worldRotation;
-                Vector3 parentScale = value is null ? Vector3.one : value.lossyScale;
-                localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+                localScale = Divide(worldScale, value is null ? Vector3.one : value.lossyScale);
             }
         }
 
@@ -49,6 +48,8 @@ namespace UnityEngine
         }
 
         static float Divide(float a, float b) => b == 0 ? a : a / b;
+
+        static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(Divide(a.x, b.x), Divide(a.y, b.y), Divide(a.z, b.z));
 
         public Vector3 position
         {
@@ -85,8 +86,7 @@ namespace UnityEngine
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 p = parentTransform is null ? point : parentTransform.InverseTransformPoint(point);
-            p = Quaternion.Inverse(localRotation) * (p - localPosition);
-            return new Vector3(Divide(p.x, localScale.x), Divide(p.y, localScale.y), Divide(p.z, localScale.z));
+            return Divide(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);
         }
 
         /// <summary>Turns by the Euler angles in local space.</summary>
