@@ -54,7 +54,7 @@ public static class Program
         switch (words[0].ToLowerInvariant())
         {
             case "wait":
-                if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Engine.Run(seconds);
+                if (Number(arg, out float seconds)) Engine.Run(seconds);
                 else Console.WriteLine("wait takes seconds, e.g. wait 1.5");
                 break;
             case "click":
@@ -92,8 +92,7 @@ public static class Program
                 else Console.WriteLine("no key " + arg + "; keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode))[1..]));
                 break;
             case "mouse":
-                if (words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-                    && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+                if (words.Length == 3 && Number(words[1], out float x) && Number(words[2], out float y))
                 {
                     Engine.MoveMouse(x, y);
                     Engine.Step();
@@ -109,6 +108,8 @@ public static class Program
                 break;
         }
     }
+
+    static bool Number(string text, out float value) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
     static GameObject Named(string name)
     {

@@ -10,7 +10,7 @@ public static class ShootRobotsInLabyrinthScene
     public static MainGameScript Build()
     {
         Engine.Reset();
-        var camera = Make("camera", 9.6f, 5.4f);
+        var camera = Make("camera");
         camera.transform.position = new Vector3(9.6f, 5.4f, -10);
         camera.AddComponent<Camera>();
         camera.AddComponent<EDUCam>();

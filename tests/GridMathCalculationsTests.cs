@@ -70,10 +70,11 @@ public class GridMathCalculationsTests : Play
         for (int i = 0; i < 12; i++)
         {
             Wait(spawner.spawnTime);
-            var newest = Engine.Show().Split('\n').Where(l => l.Contains("(Clone) (")).OrderBy(X).First();
+            var bodies = Engine.Show().Split('\n').Where(l => l.Contains("(Clone) (")).ToList();
+            var newest = bodies.OrderBy(X).First();
             Assert.NotEqual(last, newest.Split(' ')[0]);
             last = newest.Split(' ')[0];
-            Assert.All(Engine.Show().Split('\n').Where(l => l.Contains("(Clone) (")), l => Assert.True(X(l) < 12.1f));
+            Assert.All(bodies, l => Assert.True(X(l) < 12.1f));
         }
         var body = UnityEngine.Object.Instantiate(spawner.bodies[0], new Vector3(11.9f, 0, 0), Quaternion.identity);
         Wait(0.2f);

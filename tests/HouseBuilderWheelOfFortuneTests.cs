@@ -35,7 +35,8 @@ public class HouseBuilderWheelOfFortuneTests : Play
     /// <summary>The moves (at most five) after which the target takes the rank and the stacks look best.</summary>
     static List<(int from, int to)> Plan(int[][] stacks, int target, int rank)
     {
-        var seen = new HashSet<string> { string.Join("|", stacks.Select(s => string.Join(",", s))) };
+        static string State(int[][] stacks) => string.Join("|", stacks.Select(s => string.Join(",", s)));
+        var seen = new HashSet<string> { State(stacks) };
         var queue = new Queue<(int[][] stacks, List<(int, int)> moves)>();
         queue.Enqueue((stacks, new List<(int, int)>()));
         List<(int, int)> best = null;
@@ -55,7 +56,7 @@ public class HouseBuilderWheelOfFortuneTests : Play
                 {
                     if (a == b || state[a].Length == 0 || Top(state[b]) >= Top(state[a])) continue;
                     var next = state.Select((s, i) => i == a ? s[..^1] : i == b ? s.Append(Top(state[a])).ToArray() : s).ToArray();
-                    if (seen.Add(string.Join("|", next.Select(s => string.Join(",", s)))))
+                    if (seen.Add(State(next)))
                         queue.Enqueue((next, moves.Append((a, b)).ToList()));
                 }
         }
