@@ -153,16 +153,19 @@ namespace DG.Tweening
         public static Tweener DORotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)
         {
             Quaternion from = default;
-            Vector3 fromAngles = default;
             if (mode == RotateMode.WorldAxisAdd)
                 return TweenRunner.Add(t, duration, () => from = t.rotation, e => t.rotation = Quaternion.Euler(end * e) * from);
-            return TweenRunner.Add(t, duration, () => fromAngles = t.eulerAngles, e => t.eulerAngles = ShortWay(fromAngles, end, e));
+            return Angles(t, end, duration, () => t.eulerAngles, a => t.eulerAngles = a);
         }
 
-        public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration)
+        public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration) =>
+            Angles(t, end, duration, () => t.localEulerAngles, a => t.localEulerAngles = a);
+
+        /// <summary>A tween of Euler angles the short way, read by get when it starts and written by set.</summary>
+        static Tweener Angles(Component target, Vector3 end, float duration, Func<Vector3> get, Action<Vector3> set)
         {
-            Vector3 fromAngles = default;
-            return TweenRunner.Add(t, duration, () => fromAngles = t.localEulerAngles, e => t.localEulerAngles = ShortWay(fromAngles, end, e));
+            Vector3 from = default;
+            return TweenRunner.Add(target, duration, () => from = get(), e => set(ShortWay(from, end, e)));
         }
 
         static Vector3 ShortWay(Vector3 from, Vector3 to, float e) =>
