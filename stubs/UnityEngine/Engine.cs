@@ -342,7 +342,7 @@ namespace UnityEngine
             if (Math.Abs(z) > 0.005f) text.Append(" z ").Append(Vector2.Show(z));
             foreach (var c in go.components)
             {
-                if (c.GetType().Name == "ObjectSequence") text.Append(" child ").Append(c.GetType().GetProperty("CurrentChildIndex").GetValue(c));
+                if (c is EduUtils.Visual.ObjectSequence sequence) text.Append(" child ").Append(sequence.CurrentChildIndex);
                 if (c is Animator a) text.Append(" anim ").Append(a.enabled ? a.state ?? "on" : "off");
                 if (c is SpriteRenderer r)
                 {
