@@ -23,7 +23,7 @@ public static class EnergizeEarthScene
         game.laserLineRenderer = game.laser.AddComponent<LineRenderer>();
         game.laserLineRenderer.enabled = false;
         game.laserStartPoint = Make("laserStart", 0, 3.2f).transform;
-        // Also the ray's direction: straight down.
+        // The ray aims at it from laserStart: straight down.
         game.laserEndPositionOnEarth = Make("laserEnd", 0, -1.5f).transform;
         var earth = Make("earth", 0, -3.5f);
         earth.tag = "earth";

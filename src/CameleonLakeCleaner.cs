@@ -206,6 +206,8 @@ public class CameleonLakeCleaner : MainGameScript
                 cameleonTongue.SetActive(false);
                 cameleonTongueEnd.SetActive(false);
 
+                // The missed litter can be fetched again.
+                target.GetComponent<MouseEventSystem>().MouseEvent += TrashObjectClicked;
                 canClick = true;
 
             });

@@ -86,10 +86,12 @@ public class EnergizeEarth : MainGameScript
   {
     if (!this.canClick || !this.laserLineRenderer.enabled)
       return;
-    // The second argument is used as a direction from the start point, not as an end point.
-    RaycastHit2D raycastHit2D = Physics2D.Raycast((Vector2) this.laserStartPoint.position, (Vector2) this.laserEndPositionOnEarth.position);
-    // Assumes the ray always hits some collider; the collider's tag decides what happens.
-    if (raycastHit2D.collider.tag == "cloud")
+    // The ray goes from the start point toward the end point on the earth.
+    RaycastHit2D raycastHit2D = Physics2D.Raycast((Vector2) this.laserStartPoint.position, (Vector2) (this.laserEndPositionOnEarth.position - this.laserStartPoint.position));
+    // The collider's tag decides what happens; a ray that hits nothing keeps the laser on.
+    if (raycastHit2D.collider == null)
+      this.laserLineRenderer.SetPosition(1, this.laserEndPositionOnEarth.position);
+    else if (raycastHit2D.collider.tag == "cloud")
     {
       this.laserLineRenderer.SetPosition(1, this.laserEndPositionOnEarth.position);
       this.laserLineRenderer.enabled = false;

@@ -120,6 +120,10 @@ public class HouseBuilderWheelOfFortune : MainGameScript {
                         if (lifeHUD.decreaseLifes() <= 0)
                         {
                             canClick = false;
+                            // Stops the spin and the timer, so no element is placed after the loss.
+                            arrow.Kill();
+                            movingBar = false;
+                            canClickMain = false;
                             StopAllCoroutines();
                             Debug.Log("END GAME BAD!!!");
                             die(0);

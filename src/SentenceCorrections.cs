@@ -130,6 +130,7 @@ public class SentenceCorrections : MonoBehaviour
                         // it ends the game after a 1 s delay.
                         if (sentence.index >= sentence.transform.childCount - 1)
                         {
+                            canClick = false;
                             Invoke("EndGame", 1f);
                         }
                         else

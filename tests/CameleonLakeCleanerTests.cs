@@ -58,6 +58,26 @@ public class CameleonLakeCleanerTests : Play
     }
 
     [Fact]
+    public void PieceTheTongueMissesCanBeClickedAgain()
+    {
+        var game = Start();
+        var slot = game.trashObjects[0];
+        string piece = Piece(slot);
+        Vector3 place = slot.transform.position;
+        slot.transform.position = new Vector3(place.x, 30, 0);
+        Click(BinFor(game, piece));
+        Click(piece);
+        Wait(1.2f);
+        Assert.True(game.canClick);
+        Assert.False(game.cameleonTongue.activeSelf);
+        slot.transform.position = place;
+        Click(piece);
+        Wait(2.5f);
+        Assert.False(slot.gameObject.activeSelf);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
     public void PieceClickedWithNoBinChosenDoesNothing()
     {
         var game = Start();

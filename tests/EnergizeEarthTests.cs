@@ -54,4 +54,25 @@ public class EnergizeEarthTests : Play
         }
         Lost(game, "END GAME BAD!!!");
     }
+
+    [Fact]
+    public void LaserAimsAtItsEndPointAndMayHitNothing()
+    {
+        var game = Start();
+        var dish = GameObject.Find("dish").transform;
+        game.laserStartPoint.position = new Vector3(1, 3.2f, 0);
+        game.laserEndPositionOnEarth.position = new Vector3(6, -1.5f, 0);
+        Click("satellite");
+        Wait(0.5f);
+        Assert.True(game.laserLineRenderer.enabled);
+        Assert.Equal(3, game.lifeHUD._currentLifes);
+        Assert.Equal(0, Engine.ErrorCount);
+        Click("satellite");
+        game.laserEndPositionOnEarth.position = new Vector3(1, -1.5f, 0);
+        StepUntil(() => dish.position.y < -4);
+        Click("satellite");
+        Assert.Contains("Earth Hit", Printed);
+        Assert.Equal(2, game.lifeHUD._currentLifes);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
 }

@@ -103,6 +103,8 @@ public class HouseBuilderWheelOfFortuneTests : Play
         Move(game, low, high);
         Move(game, low, high);
         Lost(game, "END GAME BAD!!!");
+        Wait(15);
+        Assert.DoesNotContain("move", Printed[Printed.IndexOf("die(0)")..]);
     }
 
     [Fact]

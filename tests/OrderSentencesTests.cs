@@ -31,8 +31,10 @@ public class OrderSentencesTests : Play
             Assert.Equal(Current().maxWordsIndex, wrong.Length);
             foreach (var word in wrong) Click(word.name);
             Assert.Empty(WrongWords(Current()));
+            if (s == 3) Click(Current().goodWordsSequence.Except(wrong).First().name);
             Wait(1.2f);
         }
+        Assert.Equal(3, game.lifeHUD._currentLifes);
         Won(game, "END GAME GOOD");
     }
 
